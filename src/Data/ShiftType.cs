@@ -1,0 +1,11 @@
+namespace RalneVex.Data
+{
+    public enum ShiftType
+    {
+        Normal,
+        Consignation,
+        AttainabilityShift,
+        AvailabilityShift,
+        JobCall
+    }
+}
