@@ -955,7 +955,7 @@ namespace RalneVex
         private void InsertNormalShift(WorkDayPeriod workDayPeriod, TimeSpan startTime, TimeSpan endTime, TimeSpan breakStartTime, TimeSpan breakEndTime, string wteCode)
         {
             var shift = InsertNormalShift(workDayPeriod, startTime, endTime, wteCode);
-            shift.InsertBreak(breakStartTime, breakEndTime);
+            shift.InsertBreak(breakStartTime, breakEndTime, false, false, false);
         }
 
         private void InsertNormalShift(Employee employee, DateTime startDateTime, DateTime endDateTime, string wteCode)
@@ -980,7 +980,7 @@ namespace RalneVex
 
             if (Company.Config.AutoBreaks)
             {
-                Company.InsertAutoBreak(shift);
+                Company.InsertAutoBreak(shift, false, false);
             }
 
             if (wteCode == "BV" || wteCode == "V")
