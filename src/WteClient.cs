@@ -192,6 +192,7 @@ namespace RalneVex
             var employee = new Employee
             {
                 LastName = person.LastName,
+                PrefixLastName = person.PrefixLastName,
                 Number = person.Number,
                 FirstName = person.FirstName
             };
@@ -204,7 +205,7 @@ namespace RalneVex
 
             foreach (var scheduleDay in person.Schedule)
             {
-                foreach (var shift in scheduleDay.Shifts)
+                foreach (var shift in scheduleDay.Shifts.OrderBy(x => x.ShiftType == ShiftType.JobCall))
                 {
                     AddEvaluationDataShift(employee, scheduleDay, shift);
                 }
@@ -238,6 +239,7 @@ namespace RalneVex
                     InsertConsignation(workDayPeriod, shift.StartTime, shift.EndTime);
                     break;
                 case ShiftType.JobCall:
+                    InsertJobCall(workDayPeriod, shift.StartTime, shift.EndTime);
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -383,6 +385,7 @@ namespace RalneVex
         private static void CreateAllDetailPeriods(Consignation consignation)
         {
             var id = 0;
+            consignation.DetailPeriods = new List<DetailPeriod>();
 
             consignation.DetailPeriods.Add(new DetailPeriod
             { Id = ++id, StartTime = consignation.StartTime, DetailPeriodType = DetailPeriodType.Rest, Shift = consignation });
@@ -404,6 +407,7 @@ namespace RalneVex
         private static void CreateAllDetailPeriods(AvailabilityShift availabilityShift)
         {
             var id = 0;
+            availabilityShift.DetailPeriods = new List<DetailPeriod>();
 
             availabilityShift.DetailPeriods.Add(new DetailPeriod
             { Id = ++id, StartTime = availabilityShift.StartTime, DetailPeriodType = DetailPeriodType.Rest, Shift = availabilityShift });
@@ -449,6 +453,7 @@ namespace RalneVex
         private static void CreateAllDetailPeriods(AttainabilityShift attainabilityShift)
         {
             var id = 0;
+            attainabilityShift.DetailPeriods = new List<DetailPeriod>();
 
             attainabilityShift.DetailPeriods.Add(new DetailPeriod
             { Id = ++id, StartTime = attainabilityShift.StartTime, DetailPeriodType = DetailPeriodType.Rest, Shift = attainabilityShift });
@@ -950,6 +955,25 @@ namespace RalneVex
             CreateAllDetailPeriods(attainabilityShift);
 
             return newJobCall;
+        }
+
+        private void InsertJobCall(WorkDayPeriod workDayPeriod, TimeSpan startTime, TimeSpan endTime)
+        {
+            foreach (var shift in workDayPeriod.Shifts)
+            {
+                var jobCall = shift switch
+                {
+                    Consignation consignation => InsertJobCall(consignation, startTime, endTime),
+                    AvailabilityShift availabilityShift => InsertJobCall(availabilityShift, startTime, endTime),
+                    AttainabilityShift attainabilityShift => InsertJobCall(attainabilityShift, startTime, endTime),
+                    _ => null
+                };
+
+                if (jobCall != null)
+                {
+                    return;
+                }
+            }
         }
 
         private void InsertNormalShift(WorkDayPeriod workDayPeriod, TimeSpan startTime, TimeSpan endTime, TimeSpan breakStartTime, TimeSpan breakEndTime, string wteCode)

@@ -31,6 +31,7 @@ namespace RalneVex.Tests
         [Theory]
         [InlineData(true, 8, 17, new[] { "08:00 work", "12:15 break", "12:45 work", "17:00 rest" })]
         [InlineData(true, 6, 20, new[] { "06:00 work", "12:38 break", "13:23 work", "20:00 rest" })]
+        [InlineData(true, 8, 12, new[] { "08:00 work", "12:00 rest" })]
         [InlineData(false, 6, 20, new[] { "06:00 work", "20:00 rest" })]
         public void AutomaticBreakIsCentredAndLongerForLongerShifts(bool autoBreaks, int startHour, int endHour, string[] shiftPeriods)
         {
@@ -68,6 +69,40 @@ namespace RalneVex.Tests
             var tenDays = new WteEvaluationData(Monday, Monday.AddDays(9));
             tenDays.People.Add(Person(3, Shift(8, 17)));
             Assert.Throws<WteException>(() => Client(autoBreaks: false).AddEvaluationData(tenDays));
+        }
+
+        [Theory]
+        [InlineData(ShiftType.Consignation)]
+        [InlineData(ShiftType.AvailabilityShift)]
+        public void JobCallBecomesWorkInRestOfTheShiftThatHoldsIt(ShiftType shiftType)
+        {
+            var client = Client(autoBreaks: false);
+
+            client.AddEvaluationData(Week(Person(1, Shift(19, 20, ShiftType.JobCall), Shift(18, 23, shiftType))));
+
+            Assert.Equal(new[] { "18:00 rest", "19:00 workinrest", "20:00 rest", "23:00 rest" }, MondayShiftPeriods(client));
+        }
+
+        [Fact]
+        public void JobCallThatNoShiftHoldsLeavesTheDayAsItWas()
+        {
+            var client = Client(autoBreaks: false);
+
+            client.AddEvaluationData(Week(Person(1, Shift(18, 23, ShiftType.Consignation), Shift(6, 7, ShiftType.JobCall))));
+
+            Assert.Equal(new[] { "18:00 rest", "23:00 rest" }, MondayShiftPeriods(client));
+        }
+
+        [Fact]
+        public void PersonIsNamedWithThePrefixOfTheLastName()
+        {
+            var client = Client(autoBreaks: false);
+            var person = Person(1, Shift(8, 17));
+            person.PrefixLastName = "de";
+
+            client.AddEvaluationData(Week(person));
+
+            Assert.Equal("Piet de Jansen", (string)Planning(client).Element("person").Attribute("name"));
         }
     }
 }

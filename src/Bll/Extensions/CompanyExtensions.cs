@@ -105,6 +105,8 @@ namespace RalneVex.Bll.Extensions
                     endTime = startTime.Add(company.Config.BreakDuration3);
                     break;
                 }
+                case 0:
+                    return;
                 default:
                     throw new ArgumentOutOfRangeException("break");
             }
