@@ -24,7 +24,6 @@ namespace RalneVex.Stubs
         private readonly string _password;
         private readonly Dictionary<string, Session> _sessions = new Dictionary<string, Session>();
         private readonly string _username;
-        private Thread _thread;
 
         public WteSoapServer(int port, string username, string password)
         {
@@ -39,8 +38,7 @@ namespace RalneVex.Stubs
         public void Start()
         {
             _listener.Start();
-            _thread = new Thread(Serve) { IsBackground = true };
-            _thread.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
         }
 
         public void Dispose()
