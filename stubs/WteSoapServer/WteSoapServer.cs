@@ -233,6 +233,7 @@ namespace RalneVex.Stubs
             response.StatusCode = statusCode;
             response.ContentType = contentType;
             response.ContentLength64 = bytes.Length;
+            response.KeepAlive = false;
             response.OutputStream.Write(bytes, 0, bytes.Length);
         }
 
