@@ -31,7 +31,8 @@ namespace Example
             }
             catch (WteException e)
             {
-                Console.WriteLine($"{e.LevelMessage} {e.ErrorCode}: {e.ErrorMessage}");
+                var text = string.Join(": ", new[] { e.ErrorMessage, e.Function, e.Parameter }.Where(x => !string.IsNullOrEmpty(x)));
+                Console.WriteLine($"{e.LevelMessage} {e.ErrorCode}: {text}");
                 return 1;
             }
 
