@@ -283,11 +283,11 @@ namespace RalneVex
 
         private static void AddResultsToEmployee(Employee employee, XmlNode xmlNode)
         {
-            var evaluatorCode = xmlNode.Attributes?["evaluatorcode"].Value;
-            var subEvaluatorCode = xmlNode.Attributes?["subevaluatorcode"].Value;
-            var type = xmlNode.Attributes?["type"].Value;
-            var errorLevel = xmlNode.Attributes?["level"].Value;
-            var comment = xmlNode.Attributes?["comment"].Value ?? "";
+            var evaluatorCode = xmlNode.Attributes?["evaluatorcode"]?.Value;
+            var subEvaluatorCode = xmlNode.Attributes?["subevaluatorcode"]?.Value;
+            var type = xmlNode.Attributes?["type"]?.Value;
+            var errorLevel = xmlNode.Attributes?["level"]?.Value;
+            var comment = xmlNode.Attributes?["comment"]?.Value ?? "";
 
             var resultType = type switch
             {
@@ -334,11 +334,11 @@ namespace RalneVex
 
             foreach (var xmlNode in checkResults)
             {
-                var evaluatorCode = xmlNode.Attributes?["evaluatorcode"].Value;
-                var subEvaluatorCode = xmlNode.Attributes?["subevaluatorcode"].Value;
-                var type = xmlNode.Attributes?["type"].Value;
-                var errorLevel = xmlNode.Attributes?["level"].Value;
-                var comment = xmlNode.Attributes?["comment"].Value;
+                var evaluatorCode = xmlNode.Attributes?["evaluatorcode"]?.Value;
+                var subEvaluatorCode = xmlNode.Attributes?["subevaluatorcode"]?.Value;
+                var type = xmlNode.Attributes?["type"]?.Value;
+                var errorLevel = xmlNode.Attributes?["level"]?.Value;
+                var comment = xmlNode.Attributes?["comment"]?.Value;
 
                 var resultType = GetResultType(type);
 
@@ -582,7 +582,7 @@ namespace RalneVex
                     continue;
                 }
 
-                var id = int.TryParse(personNode.Attributes?["id"].Value, out var i) ? i : -1;
+                var id = int.TryParse(personNode.Attributes?["id"]?.Value, out var i) ? i : -1;
 
                 var employee = Company.Employees.FirstOrDefault(x => x.Id == id);
                 var workSchedule = employee?.WorkSchedule;
@@ -601,7 +601,7 @@ namespace RalneVex
                         case "schedule"
                         :
 
-                            if (planNode.Attributes?["type"].Value != "planned")
+                            if (planNode.Attributes?["type"]?.Value != "planned")
                             {
                                 continue;
                             }
@@ -610,7 +610,7 @@ namespace RalneVex
 
                             foreach (var timePeriodNode in detail.Cast<XmlNode>().Where(x => x.Name == "period"))
                             {
-                                var dateString = timePeriodNode.Attributes?["date"].Value;
+                                var dateString = timePeriodNode.Attributes?["date"]?.Value;
                                 var checkResults = timePeriodNode.ChildNodes.OfType<XmlNode>().ToArray();
                                 AddResultsToEmployee(employee, dateString, checkResults);
                             }

@@ -166,10 +166,10 @@ namespace RalneVex.Bll
         {
             Evaluator evaluator = new Evaluator
             {
-                Code = xmlNode.Attributes?["code"].Value,
-                Enable = xmlNode.Attributes?["enabled"].Value == "true",
-                Editable = xmlNode.Attributes?["editable"].Value == "true",
-                Allowed = xmlNode.Attributes?["allowed"].Value == "true"
+                Code = xmlNode.Attributes?["code"]?.Value,
+                Enable = xmlNode.Attributes?["enabled"]?.Value == "true",
+                Editable = xmlNode.Attributes?["editable"]?.Value == "true",
+                Allowed = xmlNode.Attributes?["allowed"]?.Value == "true"
             };
 
             foreach (XmlNode node in xmlNode.ChildNodes)

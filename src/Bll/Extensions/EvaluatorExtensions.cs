@@ -6,14 +6,14 @@ namespace RalneVex.Bll.Extensions
     {
         public static void HandleDisplay(this Evaluator evaluator, XmlNode evaluatorNode)
         {
-            evaluator.Group = evaluatorNode.Attributes?["group"].Value;
-            evaluator.Order = evaluatorNode.Attributes?["order"].Value;
-            evaluator.Category = evaluatorNode.Attributes?["category"].Value;
-            evaluator.PeriodType = evaluatorNode.Attributes?["periodtype"].Value;
-            evaluator.StartDate = evaluatorNode.Attributes?["startdate"].Value;
-            evaluator.EndDate = evaluatorNode.Attributes?["enddate"].Value;
-            evaluator.MaxPlanningLines = evaluatorNode.Attributes?["maxplanninglines"].Value;
-            evaluator.SubscriptionType = evaluatorNode.Attributes?["subscriptiontype"].Value;
+            evaluator.Group = evaluatorNode.Attributes?["group"]?.Value;
+            evaluator.Order = evaluatorNode.Attributes?["order"]?.Value;
+            evaluator.Category = evaluatorNode.Attributes?["category"]?.Value;
+            evaluator.PeriodType = evaluatorNode.Attributes?["periodtype"]?.Value;
+            evaluator.StartDate = evaluatorNode.Attributes?["startdate"]?.Value;
+            evaluator.EndDate = evaluatorNode.Attributes?["enddate"]?.Value;
+            evaluator.MaxPlanningLines = evaluatorNode.Attributes?["maxplanninglines"]?.Value;
+            evaluator.SubscriptionType = evaluatorNode.Attributes?["subscriptiontype"]?.Value;
             foreach (XmlNode evaluatorChild in evaluatorNode.ChildNodes)
             {
                 if (evaluatorChild.Name == "title")
@@ -38,9 +38,9 @@ namespace RalneVex.Bll.Extensions
 
                 var evaluatorOption = new EvaluatorOption
                 {
-                    Order = optionNode.Attributes?["order"].Value,
-                    Code = optionNode.Attributes?["code"].Value,
-                    Editable = optionNode.Attributes?["editable"].Value == "true"
+                    Order = optionNode.Attributes?["order"]?.Value,
+                    Code = optionNode.Attributes?["code"]?.Value,
+                    Editable = optionNode.Attributes?["editable"]?.Value == "true"
                 };
                 foreach (XmlNode optionChild in optionNode.ChildNodes)
                 {
@@ -94,10 +94,10 @@ namespace RalneVex.Bll.Extensions
 
                 var subEvaluator = new SubEvaluator
                 {
-                    Order = subEvaluatorNode.Attributes?["order"].Value,
-                    Code = subEvaluatorNode.Attributes?["code"].Value,
-                    Description = subEvaluatorNode.Attributes?["description"].Value,
-                    Level = subEvaluatorNode.Attributes?["level"].Value
+                    Order = subEvaluatorNode.Attributes?["order"]?.Value,
+                    Code = subEvaluatorNode.Attributes?["code"]?.Value,
+                    Description = subEvaluatorNode.Attributes?["description"]?.Value,
+                    Level = subEvaluatorNode.Attributes?["level"]?.Value
                 };
                 evaluator.AddSubEvaluator(subEvaluator);
             }
