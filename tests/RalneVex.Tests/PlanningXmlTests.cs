@@ -31,6 +31,7 @@ namespace RalneVex.Tests
         [Theory]
         [InlineData(true, 8, 17, new[] { "08:00 work", "12:15 break", "12:45 work", "17:00 rest" })]
         [InlineData(true, 6, 20, new[] { "06:00 work", "12:38 break", "13:23 work", "20:00 rest" })]
+        [InlineData(true, 17, 2, new[] { "17:00 work", "21:15 break", "21:45 work", "02:00 rest" })]
         [InlineData(true, 8, 12, new[] { "08:00 work", "12:00 rest" })]
         [InlineData(false, 6, 20, new[] { "06:00 work", "20:00 rest" })]
         public void AutomaticBreakIsCentredAndLongerForLongerShifts(bool autoBreaks, int startHour, int endHour, string[] shiftPeriods)

@@ -13,6 +13,7 @@ namespace RalneVex.Bll.Extensions
         {
             normalShift.Breaks.Sort();
             var id = 0;
+            var shiftEnd = new TimePeriod(normalShift.StartTime, normalShift.EndTime).End;
             var detailPeriods = new List<DetailPeriod>
             {
                 new DetailPeriod {Id = ++id, StartTime = normalShift.StartTime, DetailPeriodType = DetailPeriodType.Work, Shift = normalShift}
@@ -25,15 +26,15 @@ namespace RalneVex.Bll.Extensions
                     Infos = new List<Info> {
                         new Info {Name = "consignated", Value = breakNew.Consignated.ToString().ToLower()},
                         new Info {Name = "paid", Value = breakNew.Paid.ToString().ToLower()}} });
-                if (breakNew.EndTime < normalShift.EndTime)
+                if (new TimePeriod(normalShift.StartTime, breakNew.EndTime).End < shiftEnd)
                     detailPeriods.Add(new DetailPeriod { Id = ++id, StartTime = breakNew.EndTime, DetailPeriodType = DetailPeriodType.Work, Shift = normalShift });
             }
 
-            var lastBreakEnd = normalShift.Breaks.Any() ? normalShift.Breaks.Max(x => x.EndTime) : TimeSpan.MinValue;
-            var restStartTime = new[]{lastBreakEnd, normalShift.EndTime }.Max();
+            var lastBreakEnd = normalShift.Breaks.Any() ? normalShift.Breaks.Max(x => new TimePeriod(normalShift.StartTime, x.EndTime).End) : TimeSpan.MinValue;
+            var restStartTime = new[]{lastBreakEnd, shiftEnd }.Max();
             detailPeriods.Add(new DetailPeriod {
                 Id = ++id,
-                StartTime = restStartTime,
+                StartTime = restStartTime - TimeSpan.FromDays(restStartTime.Days),
                 DetailPeriodType = DetailPeriodType.Rest,
                 Shift = normalShift
             });
