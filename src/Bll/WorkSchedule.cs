@@ -127,7 +127,7 @@ namespace RalneVex.Bll
             StartDay = startDateTime.Date;
             EndDay = endDateTime.Date;
             Rotating = rotating;
-            for (var day = startDateTime; day <= endDateTime; day = day.AddDays(1))
+            for (var day = StartDay; day <= EndDay; day = day.AddDays(1))
             {
                 var workDayPeriod = new WorkDayPeriod
                 {

@@ -64,6 +64,8 @@ namespace RalneVex.Common
             if (startFirstTime > endFirstTime)
             {
                 endFirstTime = endFirstTime + oneDay;
+                addedStart = startFirstTime;
+                addedEnd = endFirstTime;
             }
             else
             {
@@ -102,8 +104,9 @@ namespace RalneVex.Common
                 var mngtScope = new ManagementScope("\\\\" + Environment.MachineName + "\\root\\cimv2");
                 var query = new ObjectQuery(
                     "SELECT * FROM Win32_NetworkAdapterConfiguration WHERE IPEnabled = 'TRUE'");
-                var searcher = new ManagementObjectSearcher(mngtScope, query);
-                var macAddresses = searcher.Get().OfType<ManagementObject>()
+                using var searcher = new ManagementObjectSearcher(mngtScope, query);
+                using var managementObjects = searcher.Get();
+                var macAddresses = managementObjects.OfType<ManagementObject>()
                     .Where(oMo => oMo["MacAddress"] != null)
                     .Select(oMo => oMo["MACAddress"].ToString());
                 return string.Join(";", macAddresses);

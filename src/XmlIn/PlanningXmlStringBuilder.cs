@@ -126,6 +126,7 @@ namespace RalneVex.XmlIn
             WriteStartElement("parameter");
             WriteAttributeString("name", "shiftsort");
             WriteAttributeString("value", shift.GetShiftType());
+            WriteEndElement();
             if (shift.GetShiftType() == "normalshift")
             {
                 if (((NormalShift)shift).StartLocation != "")
@@ -153,8 +154,6 @@ namespace RalneVex.XmlIn
                 AddXmlParameterTag("startshiftwindow", shift.StartTime.ToString());
                 AddXmlParameterTag("endshiftwindow", shift.EndTime.ToString());
             }
-
-            WriteEndElement();
 
             // shift info parameters
             foreach (var item in shift.Infos)
