@@ -536,22 +536,22 @@ namespace RalneVex
         {
             if (employee == null)
             {
-                throw new WteException(-1, WteException.ErrorLevel.Critical, "WteClient", "CreateCalendar", "The employee is null.");
+                throw new WteException(WteException.ErrorCodes.Error, WteException.ErrorLevel.Critical, "WteClient", "CreateCalendar", "The employee is null.");
             }
 
             if (startDate > endDate)
             {
-                throw new WteException(-1, WteException.ErrorLevel.Critical, "WteClient", "CreateCalendar", "The start date must precede the end date.");
+                throw new WteException(WteException.ErrorCodes.Error, WteException.ErrorLevel.Critical, "WteClient", "CreateCalendar", "The start date must precede the end date.");
             }
 
             if (((endDate - startDate).Days + 1) < 7)
             {
-                throw new WteException(-1, WteException.ErrorLevel.Critical, "WteClient", "CreateCalendar", "The Employee Calendar must contain at least 7 days.");
+                throw new WteException(WteException.ErrorCodes.Error, WteException.ErrorLevel.Critical, "WteClient", "CreateCalendar", "The Employee Calendar must contain at least 7 days.");
             }
 
             if ((((endDate - startDate).Days + 1) % 7) != 0)
             {
-                throw new WteException(-1, WteException.ErrorLevel.Critical, "WteClient", "CreateCalendar", "The Employee Calendar must contain whole weeks.");
+                throw new WteException(WteException.ErrorCodes.Error, WteException.ErrorLevel.Critical, "WteClient", "CreateCalendar", "The Employee Calendar must contain whole weeks.");
             }
 
             var calendar = new Calendar
@@ -628,17 +628,17 @@ namespace RalneVex
         {
             if (string.IsNullOrEmpty(Company.Config.WteSoapUsername))
             {
-                throw new WteException(-1, WteException.ErrorLevel.Information, "WteClient", "EvaluateXml", "Empty username. Use WteClient.setWTESoapUsername to set the username.");
+                throw new WteException(WteException.ErrorCodes.Error, WteException.ErrorLevel.Information, "WteClient", "EvaluateXml", "Empty username. Use WteClient.setWTESoapUsername to set the username.");
             }
 
             if (string.IsNullOrEmpty(Company.Config.WteSoapPassword))
             {
-                throw new WteException(-1, WteException.ErrorLevel.Information, "WteClient", "EvaluateXml", "Empty password. Use WteClient.setWTESoapPassword to set the password.");
+                throw new WteException(WteException.ErrorCodes.Error, WteException.ErrorLevel.Information, "WteClient", "EvaluateXml", "Empty password. Use WteClient.setWTESoapPassword to set the password.");
             }
 
             if (string.IsNullOrEmpty(Company.Config.WteSoapUrl))
             {
-                throw new WteException(-1, WteException.ErrorLevel.Information, "WteClient", "EvaluateXml", "Empty soap url. Use WteClient.setWTESoapServer or WteClient.setCustomWTESoapServer to set the WTE Soap URL.");
+                throw new WteException(WteException.ErrorCodes.Error, WteException.ErrorLevel.Information, "WteClient", "EvaluateXml", "Empty soap url. Use WteClient.setWTESoapServer or WteClient.setCustomWTESoapServer to set the WTE Soap URL.");
             }
 
             EvaluationResult evaluationResult;
@@ -1053,22 +1053,22 @@ namespace RalneVex
         {
             if (employee == null)
             {
-                throw new WteException(-1, WteException.ErrorLevel.Critical, "WteClient", "InsertResultSchedule", "The employee is null.");
+                throw new WteException(WteException.ErrorCodes.Error, WteException.ErrorLevel.Critical, "WteClient", "InsertResultSchedule", "The employee is null.");
             }
 
             if (startDate > endDate)
             {
-                throw new WteException(-1, WteException.ErrorLevel.Critical, "WteClient", "InsertResultSchedule", "The start date must precede the end date.");
+                throw new WteException(WteException.ErrorCodes.Error, WteException.ErrorLevel.Critical, "WteClient", "InsertResultSchedule", "The start date must precede the end date.");
             }
 
             if (((endDate - startDate).Days + 1) < 7)
             {
-                throw new WteException(-1, WteException.ErrorLevel.Critical, "WteClient", "InsertResultSchedule", "The Result schedule must contain at least 7 days.");
+                throw new WteException(WteException.ErrorCodes.Error, WteException.ErrorLevel.Critical, "WteClient", "InsertResultSchedule", "The Result schedule must contain at least 7 days.");
             }
 
             if ((((endDate - startDate).Days + 1) % 7) != 0)
             {
-                throw new WteException(-1, WteException.ErrorLevel.Critical, "WteClient", "InsertResultSchedule", "The Result schedule must contain whole weeks.");
+                throw new WteException(WteException.ErrorCodes.Error, WteException.ErrorLevel.Critical, "WteClient", "InsertResultSchedule", "The Result schedule must contain whole weeks.");
             }
 
             var resultSchedule = new ResultSchedule

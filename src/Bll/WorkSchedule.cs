@@ -116,14 +116,14 @@ namespace RalneVex.Bll
         public WorkSchedule(Employee employee, DateTime startDateTime, DateTime endDateTime, bool rotating)
         {
             if (startDateTime > endDateTime)
-                throw new WteException(-1, WteException.ErrorLevel.Critical, "WorkSchedule", "WorkSchedule", "The start date must precede the end date.");
+                throw new WteException(WteException.ErrorCodes.Error, WteException.ErrorLevel.Critical, "WorkSchedule", "WorkSchedule", "The start date must precede the end date.");
             if (endDateTime.Subtract(startDateTime).Days + 1 < 7)
-                throw new WteException(-1, WteException.ErrorLevel.Critical, "WorkSchedule", "WorkSchedule", "The Work schedule must contain at least 7 days.");
+                throw new WteException(WteException.ErrorCodes.Error, WteException.ErrorLevel.Critical, "WorkSchedule", "WorkSchedule", "The Work schedule must contain at least 7 days.");
             if ((endDateTime.Subtract(startDateTime).Days + 1) % 7 != 0)
-                throw new WteException(-1, WteException.ErrorLevel.Critical, "WorkSchedule", "WorkSchedule", "The Work schedule must contain whole weeks.");
+                throw new WteException(WteException.ErrorCodes.Error, WteException.ErrorLevel.Critical, "WorkSchedule", "WorkSchedule", "The Work schedule must contain whole weeks.");
 
             Id = 1;
-            Employee = employee ?? throw new WteException(-1, WteException.ErrorLevel.Critical, "WorkSchedule", "WorkSchedule", "The employee is null.");
+            Employee = employee ?? throw new WteException(WteException.ErrorCodes.Error, WteException.ErrorLevel.Critical, "WorkSchedule", "WorkSchedule", "The employee is null.");
             StartDay = startDateTime.Date;
             EndDay = endDateTime.Date;
             Rotating = rotating;

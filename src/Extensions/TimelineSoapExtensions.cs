@@ -28,7 +28,7 @@ namespace RalneVex.Extensions
             }
             catch
             {
-                throw new WteException(-1, WteException.ErrorLevel.Critical, "SoapConnection", "ConfigureEvaluators",
+                throw new WteException(WteException.ErrorCodes.Error, WteException.ErrorLevel.Critical, "SoapConnection", "ConfigureEvaluators",
                     "Soap function 'configureEvaluators' did not return a result.");
             }
         }
@@ -52,7 +52,7 @@ namespace RalneVex.Extensions
                 }
                 catch
                 {
-                    throw new WteException(-1, WteException.ErrorLevel.Critical, "SoapConnection", "EvaluateSchedule",
+                    throw new WteException(WteException.ErrorCodes.Error, WteException.ErrorLevel.Critical, "SoapConnection", "EvaluateSchedule",
                         "Soap function 'evaluateSchedule' did not return a result.");
                 }
 
@@ -163,7 +163,7 @@ namespace RalneVex.Extensions
                 "ERROR:005" => WteException.ErrorCodes.ServerSubscriptionExpired,
                 "ERROR:006" => WteException.ErrorCodes.ServerClientNoLongerSupportedUpdate,
                 "ERROR:007" => WteException.ErrorCodes.ServerClientNotAllowedForAccount,
-                _ => -1
+                _ => WteException.ErrorCodes.Error
             };
 
         internal static string GetMessageCodeForSignOnResult(string s) =>
