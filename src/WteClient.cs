@@ -96,23 +96,23 @@ namespace RalneVex
         private static void AddDetailPeriodWithoutOverlap(ref List<DetailPeriod> detailPeriods, TimeSpan startAdditionalWork, TimeSpan endAdditionalWork, TimeSpan startPeriod, TimeSpan endPeriod, ref int iPeriodCounter)
         {
             // Add 1 Day so we can compare the two TimeSpans without errors
-            var addWorkStartV = startAdditionalWork + new TimeSpan(1, 0, 0, 0);
-            var addWorkEndV = endAdditionalWork + new TimeSpan(1, 0, 0, 0);
+            var addWorkStartNextDay = startAdditionalWork + new TimeSpan(1, 0, 0, 0);
+            var addWorkEndNextDay = endAdditionalWork + new TimeSpan(1, 0, 0, 0);
 
-            if (!new TimePeriod(addWorkStartV, addWorkEndV).HasOverlapWith(startPeriod, endPeriod))
+            if (!new TimePeriod(addWorkStartNextDay, addWorkEndNextDay).HasOverlapWith(startPeriod, endPeriod))
             {
                 return;
             }
 
-            var additionalWork = new TimePeriod(addWorkStartV, addWorkEndV);
+            var additionalWork = new TimePeriod(addWorkStartNextDay, addWorkEndNextDay);
             var period = new TimePeriod(startPeriod, endPeriod);
 
             var startEndAdditionalWork = GetStartAndEndAdditionalWorkInPeriod(additionalWork, period);
 
-            var (timeSpan, ts) = (startEndAdditionalWork.Start, startEndAdditionalWork.End);
+            var (startTimeAddWork, endTimeAddWork) = (startEndAdditionalWork.Start, startEndAdditionalWork.End);
 
             // Check result if jobcall is inside of period
-            if (Util.TimeInsideTime(ref timeSpan, ref ts, startPeriod, endPeriod) != 0)
+            if (Util.TimeInsideTime(ref startTimeAddWork, ref endTimeAddWork, startPeriod, endPeriod) != 0)
             {
                 // Additional work is outside of period
                 return;
@@ -120,7 +120,7 @@ namespace RalneVex
 
             // Check if startTimeAddWork and endTimeAddWork are the same as the period-start / endtime
             // If that happens, only switch the period type
-            if (timeSpan == startPeriod && ts == endPeriod)
+            if (startTimeAddWork == startPeriod && endTimeAddWork == endPeriod)
             {
                 // Switch the type of the current detail period
                 detailPeriods[iPeriodCounter].DetailPeriodType = AdjustDetailPeriodType(detailPeriods[iPeriodCounter].DetailPeriodType);
@@ -128,7 +128,7 @@ namespace RalneVex
             else
             {
                 // Start or end of additional work is in period
-                detailPeriods = InsertDetailPeriods(timeSpan, ts, iPeriodCounter, out var addToPeriodCounter, detailPeriods);
+                detailPeriods = InsertDetailPeriods(startTimeAddWork, endTimeAddWork, iPeriodCounter, out var addToPeriodCounter, detailPeriods);
 
                 // Adjust the counter depending on detail period type
                 iPeriodCounter += addToPeriodCounter;
@@ -143,10 +143,10 @@ namespace RalneVex
 
             var startEndAdditionalWork = GetStartAndEndAdditionalWorkInPeriod(additionalWork, period);
 
-            var (timeSpan, ts) = (startEndAdditionalWork.Start, startEndAdditionalWork.End);
+            var (startTimeAddWork, endTimeAddWork) = (startEndAdditionalWork.Start, startEndAdditionalWork.End);
 
             // Check result if jobcall is inside of period
-            if (Util.TimeInsideTime(ref timeSpan, ref ts, startPeriod, endPeriod) != 0)
+            if (Util.TimeInsideTime(ref startTimeAddWork, ref endTimeAddWork, startPeriod, endPeriod) != 0)
             {
                 // Additional work is outside of period
                 return;
@@ -154,7 +154,7 @@ namespace RalneVex
 
             // Check if startTimeAddWork and endTimeAddWork are the same as the period-start / endtime
             // If that happens, only switch the period type
-            if (timeSpan == startPeriod && ts == endPeriod)
+            if (startTimeAddWork == startPeriod && endTimeAddWork == endPeriod)
             {
                 // Switch the type of the current detail period
 
@@ -180,7 +180,7 @@ namespace RalneVex
             else
             {
                 // Start or end of additional work is in period
-                detailPeriods = InsertDetailPeriods(timeSpan, ts, iPeriodCounter, out var addToPeriodCounter, detailPeriods);
+                detailPeriods = InsertDetailPeriods(startTimeAddWork, endTimeAddWork, iPeriodCounter, out var addToPeriodCounter, detailPeriods);
 
                 // Adjust the counter depending on detail period type
                 iPeriodCounter += addToPeriodCounter;
@@ -727,7 +727,7 @@ namespace RalneVex
                 {
                     if (i == periodCounter)
                     {
-                        var detailPeriods2 = new DetailPeriod
+                        var workPeriod = new DetailPeriod
                         {
                             Id = detailPeriods[i].Id,
                             StartTime = startTimeAddWork
@@ -736,14 +736,14 @@ namespace RalneVex
                         switch (detailPeriods[i].DetailPeriodType)
                         {
                             case DetailPeriodType.Break:
-                                detailPeriods2.DetailPeriodType = DetailPeriodType.WorkInBreak;
+                                workPeriod.DetailPeriodType = DetailPeriodType.WorkInBreak;
                                 break;
                             case DetailPeriodType.Rest:
 
-                                detailPeriods2.DetailPeriodType = DetailPeriodType.WorkInRest;
+                                workPeriod.DetailPeriodType = DetailPeriodType.WorkInRest;
                                 break;
                             case DetailPeriodType.Work:
-                                detailPeriods2.DetailPeriodType = DetailPeriodType.WorkInWork;
+                                workPeriod.DetailPeriodType = DetailPeriodType.WorkInWork;
                                 break;
                             case DetailPeriodType.WorkInRest:
                             case DetailPeriodType.WorkInBreak:
@@ -753,12 +753,12 @@ namespace RalneVex
                                 throw new ArgumentOutOfRangeException();
                         }
 
-                        detail.Add(detailPeriods2);
+                        detail.Add(workPeriod);
 
-                        var detailPeriods1 = new DetailPeriod()
+                        var periodAfterWork = new DetailPeriod()
                         { Id = detailPeriods[i].Id, StartTime = endTimeAddWork, DetailPeriodType = detailPeriods[i].DetailPeriodType };
 
-                        detail.Add(detailPeriods1);
+                        detail.Add(periodAfterWork);
                     }
                     else
                     {
@@ -775,16 +775,16 @@ namespace RalneVex
                 {
                     if (i == periodCounter)
                     {
-                        var detailPeriods1 = new DetailPeriod()
+                        var periodBeforeWork = new DetailPeriod()
                         {
                             Id = detailPeriods[i].Id,
                             StartTime = startPeriod,
                             DetailPeriodType = detailPeriods[i].DetailPeriodType
                         };
 
-                        detail.Add(detailPeriods1);
+                        detail.Add(periodBeforeWork);
 
-                        var detailPeriods2 = new DetailPeriod()
+                        var workPeriod = new DetailPeriod()
                         {
                             Id = detailPeriods[i].Id,
                             StartTime = startTimeAddWork
@@ -793,13 +793,13 @@ namespace RalneVex
                         switch (detailPeriods[i].DetailPeriodType)
                         {
                             case DetailPeriodType.Break:
-                                detailPeriods2.DetailPeriodType = DetailPeriodType.WorkInBreak;
+                                workPeriod.DetailPeriodType = DetailPeriodType.WorkInBreak;
                                 break;
                             case DetailPeriodType.Rest:
-                                detailPeriods2.DetailPeriodType = DetailPeriodType.WorkInRest;
+                                workPeriod.DetailPeriodType = DetailPeriodType.WorkInRest;
                                 break;
                             case DetailPeriodType.Work:
-                                detailPeriods2.DetailPeriodType = DetailPeriodType.WorkInWork;
+                                workPeriod.DetailPeriodType = DetailPeriodType.WorkInWork;
                                 break;
                             case DetailPeriodType.WorkInRest:
                             case DetailPeriodType.WorkInBreak:
@@ -809,7 +809,7 @@ namespace RalneVex
                                 throw new ArgumentOutOfRangeException();
                         }
 
-                        detail.Add(detailPeriods2);
+                        detail.Add(workPeriod);
                     }
                     else
                     {
@@ -826,15 +826,15 @@ namespace RalneVex
                 {
                     if (i == periodCounter)
                     {
-                        var detailPeriods1 = new DetailPeriod
+                        var periodBeforeWork = new DetailPeriod
                         { Id = detailPeriods[i].Id,
                             StartTime = startPeriod,
                             DetailPeriodType = detailPeriods[i].DetailPeriodType
                         };
 
-                        detail.Add(detailPeriods1);
+                        detail.Add(periodBeforeWork);
 
-                        var detailPeriods2 = new DetailPeriod
+                        var workPeriod = new DetailPeriod
                         {
                             Id = detailPeriods[i].Id,
                             StartTime = startTimeAddWork
@@ -843,13 +843,13 @@ namespace RalneVex
                         switch (detailPeriods[i].DetailPeriodType)
                         {
                             case DetailPeriodType.Break:
-                                detailPeriods2.DetailPeriodType = DetailPeriodType.WorkInBreak;
+                                workPeriod.DetailPeriodType = DetailPeriodType.WorkInBreak;
                                 break;
                             case DetailPeriodType.Rest:
-                                detailPeriods2.DetailPeriodType = DetailPeriodType.WorkInRest;
+                                workPeriod.DetailPeriodType = DetailPeriodType.WorkInRest;
                                 break;
                             case DetailPeriodType.Work:
-                                detailPeriods2.DetailPeriodType = DetailPeriodType.WorkInWork;
+                                workPeriod.DetailPeriodType = DetailPeriodType.WorkInWork;
                                 break;
                             case DetailPeriodType.WorkInRest:
                             case DetailPeriodType.WorkInBreak:
@@ -859,12 +859,12 @@ namespace RalneVex
                                 throw new ArgumentOutOfRangeException();
                         }
 
-                        detail.Add(detailPeriods2);
+                        detail.Add(workPeriod);
 
-                        var detailPeriods3 = new DetailPeriod()
+                        var periodAfterWork = new DetailPeriod()
                         { Id = detailPeriods[i].Id, StartTime = endTimeAddWork, DetailPeriodType = detailPeriods[i].DetailPeriodType };
 
-                        detail.Add(detailPeriods3);
+                        detail.Add(periodAfterWork);
                     }
                     else
                     {
