@@ -101,14 +101,14 @@ namespace RalneVex.Common
         {
             try
             {
-                var mngtScope = new ManagementScope("\\\\" + Environment.MachineName + "\\root\\cimv2");
+                var managementScope = new ManagementScope("\\\\" + Environment.MachineName + "\\root\\cimv2");
                 var query = new ObjectQuery(
                     "SELECT * FROM Win32_NetworkAdapterConfiguration WHERE IPEnabled = 'TRUE'");
-                using var searcher = new ManagementObjectSearcher(mngtScope, query);
+                using var searcher = new ManagementObjectSearcher(managementScope, query);
                 using var managementObjects = searcher.Get();
                 var macAddresses = managementObjects.OfType<ManagementObject>()
-                    .Where(oMo => oMo["MacAddress"] != null)
-                    .Select(oMo => oMo["MACAddress"].ToString());
+                    .Where(managementObject => managementObject["MacAddress"] != null)
+                    .Select(managementObject => managementObject["MACAddress"].ToString());
                 return string.Join(";", macAddresses);
             }
             catch

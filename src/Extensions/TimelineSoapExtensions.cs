@@ -79,7 +79,7 @@ namespace RalneVex.Extensions
             var employees = xml.SelectNodes("//planning/person")?.Cast<XmlNode>().ToList();
 
             /* split employees in chunks */
-            foreach (var person in employees.Chunk(numberOfEmployeesPerChunk))
+            foreach (var personChunk in employees.Chunk(numberOfEmployeesPerChunk))
             {
                 using (var partXmlStr = new XmlStringBuilder())
                 {
@@ -96,7 +96,7 @@ namespace RalneVex.Extensions
                         partXmlStr.WriteCompleteNode(shiftType);
                     partXmlStr.WriteEndElement(); // </shifttypes>
 
-                    foreach (var node in person) partXmlStr.WriteCompleteNode(node);
+                    foreach (var node in personChunk) partXmlStr.WriteCompleteNode(node);
 
                     partXmlStr.WriteEndElement(); // </planning>
 
@@ -115,8 +115,8 @@ namespace RalneVex.Extensions
             var root = new XmlDocument();
             root.LoadXml(resultXml.First());
 
-            var persons = root.SelectSingleNode("//evaluationresult");
-            if (persons == null)
+            var evaluationResultNode = root.SelectSingleNode("//evaluationresult");
+            if (evaluationResultNode == null)
                 throw new NullReferenceException("root");
 
             foreach (var doc in resultXml.Skip(1))
@@ -126,7 +126,7 @@ namespace RalneVex.Extensions
                 var people = chunkDoc.SelectNodes("//person")?.Cast<XmlNode>() ?? new XmlNode[0];
 
                 foreach (var person in people)
-                    persons.AppendChild(root.ImportNode(person, true));
+                    evaluationResultNode.AppendChild(root.ImportNode(person, true));
             }
 
             using (var builder = new XmlStringBuilder())

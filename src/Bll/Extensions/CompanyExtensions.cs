@@ -4,7 +4,7 @@ namespace RalneVex.Bll.Extensions
 {
     internal static class CompanyExtensions
     {
-        public static void InsertAutoBreak(this Company company, Shifts.NormalShift normalShift, bool bPaid,
+        public static void InsertAutoBreak(this Company company, Shifts.NormalShift normalShift, bool paid,
             bool consignated)
         {
             var autoBreakIndex = 0;
@@ -113,7 +113,7 @@ namespace RalneVex.Bll.Extensions
 
             if (startTime != new TimeSpan(0) && endTime != new TimeSpan(0))
             {
-                normalShift.InsertBreak(startTime, endTime, true, bPaid, consignated);
+                normalShift.InsertBreak(startTime, endTime, true, paid, consignated);
             }
         }
     }
