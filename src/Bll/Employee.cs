@@ -35,12 +35,12 @@ namespace RalneVex.Bll
         public Company Company { get; set; } = null;
 
         /// <summary>
-        /// Gets or sets the text of the contact hours.
+        /// Gets or sets the text of the contractual hours.
         /// </summary>
         /// <value>
-        /// The text of the contact hours.
+        /// The text of the contractual hours.
         /// </value>
-        public string ContactHours { get; set; }
+        public string ContractualHours { get; set; }
 
         /// <summary>
         /// Gets or sets the date of birth of the employee.

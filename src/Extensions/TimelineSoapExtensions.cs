@@ -41,7 +41,7 @@ namespace RalneVex.Extensions
             const int numberOfEmployeesPerChunk = 5;
 
             var results = new List<string>();
-            foreach (var planningRow in Chuncked(planningXml, numberOfEmployeesPerChunk))
+            foreach (var planningRow in Chunked(planningXml, numberOfEmployeesPerChunk))
                 try
                 {
                     var result = timelineSoap.evaluateSchedule(sessionId, planningRow);
@@ -62,9 +62,9 @@ namespace RalneVex.Extensions
         }
 
         /// <summary>
-        ///     Chuncked
+        ///     Chunked
         /// </summary>
-        internal static IEnumerable<string> Chuncked(string xmlString, int numberOfEmployeesPerChunk)
+        internal static IEnumerable<string> Chunked(string xmlString, int numberOfEmployeesPerChunk)
         {
             /* split in planning and employees */
             var xml = new XmlDocument();

@@ -91,7 +91,7 @@ namespace RalneVex.XmlIn
             WriteStartElement("parameters");
             AddXmlParameterTag("baselocation", employee.BaseLocation);
             AddXmlParameterTag("employeeteam", employee.Section);
-            AddXmlParameterTag("employeecontractualhours", employee.ContactHours);
+            AddXmlParameterTag("employeecontractualhours", employee.ContractualHours);
             AddXmlParameterTag("employeedob", employee.DayOfBirth.ToString("dd-MM-yyyy"), new DateTime().ToString("dd-MM-yyyy"));
             AddXmlParameterTag("employeeoptout", employee.OptOut.ToString().ToLower());
             AddXmlParameterTag("employeesundaywork", employee.SundayWork.ToString().ToLower());

@@ -10,12 +10,12 @@ namespace RalneVex.Tests
     public class TimelineSoapExtensionsTests
     {
         [Fact]
-        public void ChunckedSplitsThePeopleAndKeepsThePlanningParametersInEachChunk()
+        public void ChunkedSplitsThePeopleAndKeepsThePlanningParametersInEachChunk()
         {
             var client = Client(autoBreaks: false);
             client.AddEvaluationData(Week(Enumerable.Range(1, 6).Select(x => Person(x, Shift(8, 17))).ToArray()));
 
-            var chunks = TimelineSoapExtensions.Chuncked(new PlanningXmlBuilder(client.Company).ToString(), 5).Select(XElement.Parse).ToList();
+            var chunks = TimelineSoapExtensions.Chunked(new PlanningXmlBuilder(client.Company).ToString(), 5).Select(XElement.Parse).ToList();
 
             Assert.Equal(new[] { 5, 1 }, chunks.Select(x => x.Elements("person").Count()));
             Assert.Equal(new[] { "1", "2", "3", "4", "5", "6" }, chunks.SelectMany(x => x.Elements("person")).Select(x => (string)x.Attribute("id")));
