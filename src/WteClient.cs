@@ -32,7 +32,7 @@ namespace RalneVex
 
         internal Bll.Company Company { get; }
 
-        #endregion Public Variables
+        #endregion Public Properties
 
         #region Public Methods
 
@@ -446,8 +446,7 @@ namespace RalneVex
                 return;
             }
 
-            var detail = AddJobCalls(availabilityShift.DetailPeriods, availabilityShift.JobCalls);
-            availabilityShift.DetailPeriods = detail;
+            availabilityShift.DetailPeriods = AddJobCalls(availabilityShift.DetailPeriods, availabilityShift.JobCalls);
         }
 
         private static void CreateAllDetailPeriods(AttainabilityShift attainabilityShift)
@@ -491,8 +490,7 @@ namespace RalneVex
                 return;
             }
 
-            var detail = AddJobCalls(attainabilityShift.DetailPeriods, attainabilityShift.JobCalls);
-            attainabilityShift.DetailPeriods = detail;
+            attainabilityShift.DetailPeriods = AddJobCalls(attainabilityShift.DetailPeriods, attainabilityShift.JobCalls);
         }
 
         private static void CreateAllDetailPeriods(ReserveShift reserveShift)
@@ -558,8 +556,8 @@ namespace RalneVex
             {
                 Id = 1,
                 Employee = employee,
-                StartDay = startDate.Date.Date,
-                EndDay = endDate.Date.Date
+                StartDay = startDate.Date,
+                EndDay = endDate.Date
             };
             for (var date = startDate.Date; date <= endDate.Date; date = date.AddDays(1))
             {
@@ -606,9 +604,7 @@ namespace RalneVex
                                 continue;
                             }
 
-                            var detail = planNode.ChildNodes;
-
-                            foreach (var timePeriodNode in detail.Cast<XmlNode>().Where(x => x.Name == "period"))
+                            foreach (var timePeriodNode in planNode.ChildNodes.Cast<XmlNode>().Where(x => x.Name == "period"))
                             {
                                 var dateString = timePeriodNode.Attributes?["date"]?.Value;
                                 var checkResults = timePeriodNode.ChildNodes.OfType<XmlNode>().ToArray();

@@ -59,8 +59,8 @@ namespace RalneVex.Common
             {
                 return 1;
             }
-            var addedStart = new TimeSpan(0);
-            var addedEnd = new TimeSpan(0);
+            var addedStart = TimeSpan.Zero;
+            var addedEnd = TimeSpan.Zero;
             if (startFirstTime > endFirstTime)
             {
                 endFirstTime = endFirstTime + oneDay;

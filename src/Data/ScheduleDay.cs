@@ -35,13 +35,8 @@ namespace RalneVex.Data
         {
             get
             {
-                var results = Results;
-                return results != null && results.Any()
-                    ? Results.Max(x =>
-                    {
-                        int number;
-                        return int.TryParse(x.ErrorLevel, out number) ? number : 0;
-                    })
+                return Results != null && Results.Any()
+                    ? Results.Max(x => int.TryParse(x.ErrorLevel, out var number) ? number : 0)
                     : 0;
             }
         }

@@ -56,9 +56,7 @@ namespace RalneVex.Extensions
                         "Soap function 'evaluateSchedule' did not return a result.");
                 }
 
-            var finalResults = MergeResults(results);
-
-            return finalResults;
+            return MergeResults(results);
         }
 
         /// <summary>

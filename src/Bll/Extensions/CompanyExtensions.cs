@@ -111,7 +111,7 @@ namespace RalneVex.Bll.Extensions
                     throw new ArgumentOutOfRangeException("break");
             }
 
-            if (startTime != new TimeSpan(0) && endTime != new TimeSpan(0))
+            if (startTime != TimeSpan.Zero && endTime != TimeSpan.Zero)
             {
                 normalShift.InsertBreak(startTime, endTime, true, paid, consignated);
             }
